@@ -9,6 +9,7 @@ using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
+using System.Windows.Input;
 
 namespace Plugin.SailPlay.App.Wpf.Helpers
 {
@@ -173,5 +174,74 @@ namespace Plugin.SailPlay.App.Wpf.Helpers
         }
 
         public void Dispose() => _disposable?.Dispose();
+    }
+
+    public sealed class WindowBarcodeScanner : IDisposable
+    {
+        private readonly Window _view;
+
+        private readonly Timer _processBarcodeTimer;
+        private readonly Action<string> _processBarcode;
+
+        private string _barcode;
+        private readonly TimeSpan _delay = TimeSpan.FromMilliseconds(300);
+        private DateTime _lastKeystroke = DateTime.MinValue;
+
+        public WindowBarcodeScanner(Window view, Action<string> processBarcode)
+        {
+            _view = view;
+            _view.PreviewTextInput += TextInput;
+
+            _processBarcode = processBarcode;
+            _processBarcodeTimer = new Timer(_delay.TotalMilliseconds);
+            _processBarcodeTimer.Elapsed += Elapsed;
+        }
+
+        void Elapsed(object sender, ElapsedEventArgs e)
+        {
+            if ((e.SignalTime - _lastKeystroke) > _delay)
+                ProcessBarcode();
+        }
+
+        void ProcessBarcode()
+        {
+            try
+            {
+                _processBarcodeTimer.Stop();
+
+                if (!string.IsNullOrWhiteSpace(_barcode) && _barcode.Length >= 3)
+                {
+                    Log.Information("Barcode window scanned: {Barcode}", _barcode);
+                    _processBarcode?.Invoke(_barcode);
+                }
+            }
+            finally
+            {
+                _barcode = string.Empty;
+            }
+        }
+
+        void TextInput(object sender, TextCompositionEventArgs e)
+        {
+            if (e.Text == "\r") //Enter ends the barcode
+            {
+                ProcessBarcode();
+                return;
+            }
+
+            _barcode = _barcode + e.Text;
+            _lastKeystroke = DateTime.Now;
+
+            if (!_processBarcodeTimer.Enabled)
+            {
+                _processBarcodeTimer.Start();
+            }
+        }
+
+        public void Dispose()
+        {
+            _view.PreviewTextInput -= TextInput;
+            _processBarcodeTimer.Dispose();
+        }
     }
 }

@@ -6,9 +6,6 @@ using Plugin.SailPlay.App.Wpf.ValidationRules;
 using Plugin.SailPlay.App.Wpf.Views.Config;
 using Clients.SailPlay.Clients;
 using Clients.SailPlay.Models;
-using Clients.SailPlay.OperationSettings;
-using Clients.SailPlay.Params.Member;
-using Clients.SailPlay.Params.OperationPoints;
 using Clients.SailPlay.ResponceContent;
 using Resto.Front.Api.UI;
 using RestSharp;
@@ -126,7 +123,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
 
                     ViewModel.Window.Dispatcher.Invoke(delegate
                     {
-                        ((RelayCommand)((MtsCashbackConfiguratorView)ViewModel.Window).ApplyButton.Command).RaiseCanExecuteChanged();
+                        ((RelayCommand)((SailPlayConfiguratorView)ViewModel.Window).ApplyButton.Command).RaiseCanExecuteChanged();
                     });
                 }
                 catch(Exception e)

@@ -1,0 +1,7 @@
+namespace Clients.MtsPremium.ResponceContent
+{
+    public class LocationResponceContent
+    {
+        public string Address { get; set; }
+    }
+}

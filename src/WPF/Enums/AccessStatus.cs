@@ -1,0 +1,9 @@
+namespace Plugin.SailPlay.App.Wpf.Enums
+{
+    public enum AccessStatus
+    {
+        None,
+        Success,
+        Fail
+    }
+}
