@@ -25,7 +25,7 @@ namespace Clients.SailPlay.Clients
                 .AddQueryParameter("pin_code", _config.PinCode);
 
             var response = new RestClient(_config.Server).Execute<LoginResponceContent>(request);
-            _logger.Information("SailPlay login of {StoreDepartmentId}: {StatusCode} {Content}", _config.StoreDepartmentId, response.StatusCode, response.Content);
+            _logger.Information("SailPlay login of {StoreDepartmentId}: {StatusCode} {Message}", _config.StoreDepartmentId, response.StatusCode, response.Data?.Message);
             return response;
         }
     }
