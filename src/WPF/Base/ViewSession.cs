@@ -16,6 +16,7 @@ namespace Plugin.SailPlay.App.Wpf.Base
                 var window = createView();
                 _close = () => window.Dispatcher.Invoke(window.Close);
                 window.ShowDialog();
+                window.Dispatcher.InvokeShutdown();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;

@@ -30,9 +30,9 @@ namespace Plugin.SailPlay.App.Wpf.Helpers
                 {
                     _disposable.Add(new ComBarcodeScanner(processBarcode, barcodeScannerConfig));
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    _disposable.Add(new WindowBarcodeScanner(view, processBarcode));
+                    Log.Error(e, e.Message);
                 }
             }
 

@@ -29,7 +29,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                     return;
 
                 _config.StoreDepartmentId = value;
-                _access = AccessStatus.None;
+                Access = AccessStatus.None;
                 OnPropertyChanged(nameof(StoreDepartmentId));
             }
         }
@@ -43,7 +43,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                     return;
 
                 _config.StoreDepartmentKey = value;
-                _access = AccessStatus.None;
+                Access = AccessStatus.None;
                 OnPropertyChanged(nameof(StoreDepartmentKey));
             }
         }
@@ -57,7 +57,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                     return;
 
                 _config.PinCode = value;
-                _access = AccessStatus.None;
+                Access = AccessStatus.None;
                 OnPropertyChanged(nameof(PinCode));
             }
         }
@@ -71,7 +71,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                     return;
 
                 _config.Server = value;
-                _access = AccessStatus.None;
+                Access = AccessStatus.None;
                 OnPropertyChanged(nameof(Server));
             }
         }
