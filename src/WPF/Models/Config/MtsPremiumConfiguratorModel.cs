@@ -1,4 +1,3 @@
-using LazyCache;
 using Plugin.SailPlay.App.Helpers;
 using Plugin.SailPlay.App.Wpf.Base;
 using Plugin.SailPlay.App.Wpf.Views.Config;
@@ -136,7 +135,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                         LocationId = LocationId
                     };
 
-                    var client = new PremiumClient(config, (IAppCache)null);
+                    var client = new PremiumClient(config, null);
                     var response = client.GetLocationData(LocationId);
                     ViewModel.Window.Dispatcher.Invoke(delegate
                     {
