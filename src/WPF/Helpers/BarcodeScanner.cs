@@ -79,14 +79,13 @@ namespace Plugin.SailPlay.App.Wpf.Helpers
                 serialPort.DataReceived += DataReceived;
                 Task.Run(() =>
                 {
-                    var portName = barcodeScannerConfig.PortName;
                     try
                     {
                         serialPort.Open();
                     }
                     catch (Exception e)
                     {
-                        Log.Error(e, "Failed to open connection to {ComName} scanner:{ErrorMessage}", portName, e.Message);
+                        Log.Error(e, "Failed to open connection to {ComName} scanner:{ErrorMessage}", barcodeScannerConfig.PortName, e.Message);
                     }
                 });
                 _disposable.Add(serialPort);
@@ -104,14 +103,13 @@ namespace Plugin.SailPlay.App.Wpf.Helpers
                         serialPort.DataReceived += DataReceived;
                         Task.Run(() =>
                         {
-                            var pName = portName;
                             try
                             {
                                 serialPort.Open();
                             }
                             catch (Exception e)
                             {
-                                Log.Error(e, "Failed to open connection to {ComName} scanner:{ErrorMessage}", pName, e.Message);
+                                Log.Error(e, "Failed to open connection to {ComName} scanner:{ErrorMessage}", portName, e.Message);
                             }
                         });
                         _disposable.Add(serialPort);
